@@ -8,7 +8,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests
+public class JobTests : IDisposable
 {
     readonly StringWriter output = new StringWriter();
     readonly string saveFile;
@@ -27,6 +27,11 @@ public class JobTests
         MarketScript.LampsUpgraded = false;
         MarketScript.SoilAndFertilizerUpgraded = false;
         Console.SetOut(output);
+    }
+
+    public void Dispose()
+    {
+        Directory.Delete(Path.GetDirectoryName(saveFile), true);
     }
 
     static void Play(params string[] lines)
