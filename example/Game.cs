@@ -37,7 +37,11 @@ public static class Game
     {
         GameObject target = Engine.Find(name);
         Camera camera = Camera.main;
-        if (target == null || camera == null)
+        if (camera == null)
+        {
+            return "There is no view to turn here.";
+        }
+        if (target == null)
         {
             return "Nothing named '" + name + "' to aim at here.";
         }
@@ -55,9 +59,10 @@ public static class Game
         {
             return "Unknown key '" + key + "': " + string.Join(", ", Enum.GetNames(typeof(KeyCode))) + ".";
         }
-        Input.SetKeyDown(Enum.Parse<KeyCode>(key));
+        KeyCode code = Enum.Parse<KeyCode>(key);
+        Input.SetKeyDown(code);
         Engine.Frame();
-        Input.SetKeyUp(Enum.Parse<KeyCode>(key));
+        Input.SetKeyUp(code);
         Engine.Frame();
         return "";
     }
