@@ -54,9 +54,13 @@ namespace UnityEngine
             return Components.OfType<T>().FirstOrDefault();
         }
 
-        public T GetComponentInChildren<T>()
+        public T GetComponentInChildren<T>(bool includeInactive = false)
         {
-            return new[] { GetComponent<T>() }.Concat(transform.children.Select(c => c.gameObject.GetComponentInChildren<T>()))
+            if (!includeInactive && !activeInHierarchy)
+            {
+                return default(T);
+            }
+            return new[] { GetComponent<T>() }.Concat(transform.children.Select(c => c.gameObject.GetComponentInChildren<T>(includeInactive)))
                 .FirstOrDefault(c => c != null);
         }
     }
@@ -72,9 +76,9 @@ namespace UnityEngine
             return gameObject.GetComponent<T>();
         }
 
-        public T GetComponentInChildren<T>()
+        public T GetComponentInChildren<T>(bool includeInactive = false)
         {
-            return gameObject.GetComponentInChildren<T>();
+            return gameObject.GetComponentInChildren<T>(includeInactive);
         }
     }
 

@@ -167,7 +167,9 @@ public class JobTests : IDisposable
         Play("press Escape");
         Assert.False(Shown("MarketUI"));
         Assert.False(PlayerScript.IsMarketOpen);
-        Play("click ResumeBtn", "aim Laptop", "press E", "click CloseBtn");
+        Assert.False(Shown("PauseMenuGO"));
+        Assert.Equal(1, Time.timeScale);
+        Play("aim Laptop", "press E", "click CloseBtn");
         Assert.False(Shown("MarketUI"));
         Assert.Equal(1, Time.timeScale);
         Assert.True(Find("Player").GetComponent<FirstPersonController>().enabled);

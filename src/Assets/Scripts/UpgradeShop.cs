@@ -41,7 +41,7 @@ public class UpgradeShop : MonoBehaviour
             UpdatePrices.MaxPrice = 35;
 
             LampUpgradeBtn.interactable = false;
-            LampUpgradeBtn.GetComponentInChildren<Text>().text = "Sold";
+            LampUpgradeBtn.GetComponentInChildren<Text>(true).text = "Sold";
 
             MarketScript.LampsChanged = false;
         }
@@ -67,7 +67,7 @@ public class UpgradeShop : MonoBehaviour
             WeedGrow.maxWeedYield = 220;
 
             SoilAndFertilizerBtn.interactable = false;
-            SoilAndFertilizerBtn.GetComponentInChildren<Text>().text = "Sold";
+            SoilAndFertilizerBtn.GetComponentInChildren<Text>(true).text = "Sold";
         }
         else if(MarketScript.SoilAndFertilizerUpgraded == false)
         {

@@ -25,7 +25,7 @@ public class PauseMenu : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-	    if(Input.GetKeyUp(KeyCode.Escape) && !PlayerScript.IsMarketOpen)
+	    if(Input.GetKeyDown(KeyCode.Escape) && !PlayerScript.IsMarketOpen)
         {
             TogglePauseMenu();  
         }

@@ -236,7 +236,7 @@ public class PlayerScript : MonoBehaviour {
 
         }
 
-        if(Input.GetKeyDown(KeyCode.Escape) && IsMarketOpen)
+        if(Input.GetKeyUp(KeyCode.Escape) && IsMarketOpen)
         {
             ExitLaptop();
             GetComponent<PauseMenu>().DisablePauseMenu(); 

@@ -22,9 +22,9 @@ public class ShowTutorial : MonoBehaviour {
             c.a = 1;
             TutorialText1.GetComponent<Image>().color = c;
 
-            Color c2 = TutorialText1.GetComponentInChildren<Text>().color;
+            Color c2 = TutorialText1.GetComponentInChildren<Text>(true).color;
             c2.a = 1; 
-            TutorialText1.GetComponentInChildren<Text>().color = c2;
+            TutorialText1.GetComponentInChildren<Text>(true).color = c2;
 
             Color c3 = TutorialText2.GetComponent<Image>().color;
             c3.a = 0;
